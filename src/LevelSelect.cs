@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelSelect : MonoBehaviour {
+	// The level that the select scene shows as being played.
+	public static int levelPlaying;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RankWebview : MonoBehaviour {
+	public void LoadWeb(string url){
+		Application.OpenURL(url);
+	}
+}
