@@ -127,6 +127,7 @@ public class Enemy : MonoBehaviour {
 	}
 
 	public void DelayTimeDie(bool skip){
+		death=true;
 		StartCoroutine(Delay(skip));
 	}
 

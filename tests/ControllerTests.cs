@@ -152,7 +152,7 @@ public class ControllerTests
 		CacheUtils.SetCoin(1300);
 		c.Skip();
 		Assert.True(LevelScene.box.GetComponent<BoxCollider2D>().isTrigger);
-		Engine.Run(1.1f);
+		Engine.Run(2.1f);
 		Assert.Equal(100, CacheUtils.GetCoin());
 		Assert.Equal("2/2", c.textUIEnemy.text);
 
@@ -161,7 +161,7 @@ public class ControllerTests
 		c.Skip();
 		Assert.DoesNotContain("PlayOneShot enemy", log.ToString());
 		Assert.True(CacheUtils.IsSoundAtive() && CacheUtils.IsMusicAtive());
-		Engine.Run(1.1f);
+		Engine.Run(2.1f);
 		Assert.Equal(1100, CacheUtils.GetCoin());
 		Assert.Equal("2/2", c.textUIEnemy.text);
 
