@@ -10,14 +10,14 @@ public class Test : MonoBehaviour {
 	}
 	
 	void OnTouchDown () {
-		GetComponent<SpriteRenderer>().color = new Color(2, 3, 4);	
+		GetComponent<SpriteRenderer>().color = new Color(2/255f, 3/255f, 4/255f);	
 	}
  
 	void OnTouchUp () {
-		GetComponent<SpriteRenderer>().color = new Color(22, 32, 42);	
+		GetComponent<SpriteRenderer>().color = new Color(22/255f, 32/255f, 42/255f);	
 	}
     void OnTouchStay () {
- 		GetComponent<SpriteRenderer>().color = new Color(20, 30, 40);
+ 		GetComponent<SpriteRenderer>().color = new Color(20/255f, 30/255f, 40/255f);
 	}
  
 	void OnTouchExit () {

@@ -224,11 +224,11 @@ public class PieceTests
 		Play(1);
 		var sprite = Piece(20, typeof(SpriteRenderer), typeof(Test)).GetComponent<SpriteRenderer>();
 		sprite.gameObject.SendMessage("OnTouchDown");
-		Assert.Equal(new Color(2, 3, 4), sprite.color);
+		Assert.Equal(new Color(2/255f, 3/255f, 4/255f), sprite.color);
 		sprite.gameObject.SendMessage("OnTouchUp");
-		Assert.Equal(new Color(22, 32, 42), sprite.color);
+		Assert.Equal(new Color(22/255f, 32/255f, 42/255f), sprite.color);
 		sprite.gameObject.SendMessage("OnTouchStay");
-		Assert.Equal(new Color(20, 30, 40), sprite.color);
+		Assert.Equal(new Color(20/255f, 30/255f, 40/255f), sprite.color);
 		sprite.gameObject.SendMessage("OnTouchExit");
 		Assert.Equal(new Color(0, 0, 0), sprite.color);
 	}
