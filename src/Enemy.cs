@@ -108,14 +108,14 @@ public class Enemy : MonoBehaviour {
 		
 		body.velocity=new Vector2(2f,3f)*0.5f;
 		body.gravityScale=3f;
-		GameObject irs=Instantiate(point,transform.position,transform.rotation);
+		Instantiate(point,transform.position,transform.rotation);
 		anim.Play("Die");
 		pathMovement.enabled=false;
 		GetComponent<SpriteRenderer>().sortingOrder=100;
 		yield return new WaitForSeconds(1f);
 		body.bodyType=RigidbodyType2D.Dynamic;
-		GetComponent<PathMovement>().enabled=false;
-		GetComponent<Enemy>().enabled=false;
+		pathMovement.enabled=false;
+		enabled=false;
 		// Skipped deaths give no coins, but they still add one to the level's enemy count.
 		if(!skip){
 			GameController.SumScore(300);

@@ -86,13 +86,13 @@ public class GameController : StoreEventHandler
 		
 		buttonControll.SetActive(CacheUtils.IsSwipe()? false : true);
 		
-		var linkAvg = PlayerPrefs.GetString("HINT_VIDEO_LINK", "disable").Trim();
+		var link = PlayerPrefs.GetString("HINT_VIDEO_LINK", "disable").Trim();
 		
 		// The hint button shows only for a stored link starting with http. The level is appended,
 		// as "?level=12" for level 12.
-		if(linkAvg.StartsWith("http"))
+		if(link.StartsWith("http"))
         {
-			videoHintLink = linkAvg + "?level=" + currentLevel;
+			videoHintLink = link + "?level=" + currentLevel;
 			hintButton.SetActive(true);
 		}
 		else
@@ -225,7 +225,7 @@ public class GameController : StoreEventHandler
 			Time.timeScale = 1;
 			panelPause.gameObject.SetActive(false);
 
-			Enemy[] enemys=(Enemy[])FindObjectsOfType(typeof(Enemy)) as Enemy[];
+			Enemy[] enemys=FindObjectsOfType<Enemy>();
 			Time.timeScale = 1;
             // The skip costs 600 coins per Enemy found, so 3 enemies cost 1800. With too few coins
             // it falls back to a rewarded video.
@@ -251,7 +251,7 @@ public class GameController : StoreEventHandler
 	{
 		foreach(var enemy in enemys){
 			if(enemy!=null){
-				enemy.GetComponent<Enemy>().DelayTimeDie(true);
+				enemy.DelayTimeDie(true);
 				// The exit opens right away, before the delayed deaths reach SumEnemy.
 				FindObjectOfType<BoxActives>().ActiveBox();
 			}
@@ -304,7 +304,7 @@ public class GameController : StoreEventHandler
         CacheUtils.SetMusicaAtive(false);
         CacheUtils.SetSoundAtive(false);
 
-		skippLevelExecute((Enemy[])FindObjectsOfType(typeof(Enemy)) as Enemy[]);
+		skippLevelExecute(FindObjectsOfType<Enemy>());
 
 		CacheUtils.SetMusicaAtive(isMusicActive);
         CacheUtils.SetSoundAtive(isSoundActive);	
@@ -331,7 +331,7 @@ public class GameController : StoreEventHandler
 		audioSource.Play();
 		purchaseNoticePanel.SetActive(false);
         // The product name comes from PlayerPrefs and falls back to "coin1".
-        BuyProduct(UnityEngine.PlayerPrefs.GetString("PURCHASE_NAME","coin1"));
+        BuyProduct(PlayerPrefs.GetString("PURCHASE_NAME","coin1"));
 	}
 
 	/// <summary>
