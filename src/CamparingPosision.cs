@@ -15,11 +15,11 @@ public class CamparingPosision : MonoBehaviour {
 		// RoundToInt absorbs values like 89.99.
 		var rotation=Mathf.RoundToInt(transform.localEulerAngles.z);	
 		if(rotation==90){
-			transform.GetChild(0).transform.localEulerAngles = new Vector3(0, 0, 270);
+			transform.GetChild(0).localEulerAngles = new Vector3(0, 0, 270);
 		}else if(rotation==-90 || rotation==270){
-			transform.GetChild(0).transform.localEulerAngles = new Vector3(0, 0, 90);
+			transform.GetChild(0).localEulerAngles = new Vector3(0, 0, 90);
 		}else if(rotation==-180 || rotation==180){
-			transform.GetChild(0).transform.localEulerAngles = new Vector3(0, 0, 180);
+			transform.GetChild(0).localEulerAngles = new Vector3(0, 0, 180);
 		}
 	}
 	void Start(){

@@ -6,7 +6,7 @@ public class Gate : MonoBehaviour {
 		// Only OUT gates copy their own rotation onto the first child.
 		if(directionType == GateDirectionType.OUT)
 		{
-			transform.GetChild(0).transform.localEulerAngles = transform.localEulerAngles;
+			transform.GetChild(0).localEulerAngles = transform.localEulerAngles;
 		}
 	}
 }

@@ -27,7 +27,7 @@ public class Gun : MonoBehaviour {
 			child.localEulerAngles = new Vector3(0, 0, 90);
 		}else if(rotation==-180 || rotation==180){
 			direction=Vector2.right;
-			child.transform.localEulerAngles = new Vector3(0, 0, 180);
+			child.localEulerAngles = new Vector3(0, 0, 180);
 		}else{//0
 			direction=Vector2.left;	
 		}
