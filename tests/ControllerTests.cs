@@ -1,4 +1,4 @@
-// Jobs 1-11: the level controller, in "Level N" scenes built as the example builds them.
+// The level controller, in "Level N" scenes built as the example builds them.
 using GalroRa;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Jobs 12-21: the level pieces, each added to a "Level 1" scene away from its enemies.
+// The level pieces, each added to a "Level 1" scene away from its enemies.
 using System.Linq;
 using UnityEngine;
 using Xunit;
